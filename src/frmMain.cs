@@ -862,6 +862,7 @@ namespace Fennoto
 						// A bad entry is reset to "0", so the conversions below see a valid number
 						// and the lot counts as zero.
 						this.Controls["txtOp" + i.ToString()].Text = "0";
+						fOptionPrice = 0;
 
 					}
 					
@@ -1121,12 +1122,12 @@ namespace Fennoto
 
 		/// <summary>
 		/// Advances x by 0.1 for each point and plots the last fetched price. The series is cleared
-		/// and x restarts when the count equals 100.
+		/// and x restarts once the count reaches 100.
 		/// </summary>
 		private void UpdateTickerChart()
 		{
 			fTickCount += 0.1f;
-			if (fTickCount == 100)
+			if (fTickCount >= 100)
 			{
 				Graph1.ClearGraph (0);
 				fTickCount = 0;

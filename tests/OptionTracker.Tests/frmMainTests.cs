@@ -240,5 +240,23 @@ namespace OptionTracker.Tests
 			Assert.Equal("Quote Tracker", f.Text);
 		}
 
+		[Fact]
+		public void BadLotPriceCountsAsZero()
+		{
+			Open("ACME,10,abc,0,0,100,50,0,0,15,,S");
+			Assert.StartsWith("Invalid entry for Option/Purchase Price for lot # 2", Assert.Single(Messages(() => Click("toolStripButton1"))));
+			Assert.Equal("0", Text("txtOp1"));
+			Assert.Equal(new[] { "$0.00", "50", "$0.00" }, Row(1).Take(3));
+		}
+
+		[Fact]
+		public void GraphRestartsWhenCountReaches100()
+		{
+			Open("ACME,10,0,0,0,100,0,0,0,15,,S");
+			Click("toolStripButton1");
+			// The first point is at 0.1; in single precision the 1000th tick takes the count past 100.
+			for (int i = 0; i < 1000; i++) Tick("tmrGraph");
+			Assert.Equal(new[] { new PointF(0, 12) }, GraphPoints());
+		}
 	}
 }
