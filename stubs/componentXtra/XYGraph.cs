@@ -17,7 +17,7 @@ namespace componentXtra
 		private List<List<PointF>> aPoints = new List<List<PointF>>();
 
 		// Set by the designer; this stand-in always scales to the data and reads only the grid
-		// flag, the title, the axis labels, the left margin and the digits.
+		// flag, the axis labels, the left margin and the digits.
 		public bool XtraAutoScale { get; set; }
 		public bool XtraClassicLabels { get; set; }
 		public string XtraLabelX { get; set; }
@@ -70,7 +70,6 @@ namespace componentXtra
 		{
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
-			Brush brText = new SolidBrush(ForeColor);
 
 			// The axes span the points of all series, or 0 to 1 while there are none.
 			float fXmin = float.MaxValue, fXmax = float.MinValue, fYmin = float.MaxValue, fYmax = float.MinValue;
@@ -90,25 +89,28 @@ namespace componentXtra
 			RectangleF rPlot = new RectangleF(iLeft, Font.Height, Width - iLeft - 8, Height - 3 * Font.Height);
 			if (rPlot.Width <= 0 || rPlot.Height <= 0) return;
 
-			if (!String.IsNullOrEmpty(XtraTitle)) g.DrawString(XtraTitle, Font, brText, iLeft, 0);
-			g.DrawString(XtraLabelY, Font, brText, 2, rPlot.Top + rPlot.Height / 2 - Font.Height / 2);
-			g.DrawString(XtraLabelX, Font, brText, rPlot.Left + rPlot.Width / 2, Height - Font.Height);
+			using (Brush brText = new SolidBrush(ForeColor))
+			using (Pen penFrame = new Pen(ForeColor))
+			{
+				g.DrawString(XtraLabelY, Font, brText, 2, rPlot.Top + rPlot.Height / 2 - Font.Height / 2);
+				g.DrawString(XtraLabelX, Font, brText, rPlot.Left + rPlot.Width / 2, Height - Font.Height);
 
-			// Four divisions across and two up, each with its value.
-			for (int i = 0; i <= 4; i++)
-			{
-				float fPx = rPlot.Left + rPlot.Width * i / 4;
-				if (XtraShowGrid) g.DrawLine(Pens.LightGray, fPx, rPlot.Top, fPx, rPlot.Bottom);
-				g.DrawString((fXmin + (fXmax - fXmin) * i / 4).ToString("F" + XtraXdigits), Font, brText, fPx - 8, rPlot.Bottom + 2);
+				// Four divisions across and two up, each with its value.
+				for (int i = 0; i <= 4; i++)
+				{
+					float fPx = rPlot.Left + rPlot.Width * i / 4;
+					if (XtraShowGrid) g.DrawLine(Pens.LightGray, fPx, rPlot.Top, fPx, rPlot.Bottom);
+					g.DrawString((fXmin + (fXmax - fXmin) * i / 4).ToString("F" + XtraXdigits), Font, brText, fPx - 8, rPlot.Bottom + 2);
+				}
+				for (int i = 0; i <= 2; i++)
+				{
+					float fPy = rPlot.Bottom - rPlot.Height * i / 2;
+					if (XtraShowGrid) g.DrawLine(Pens.LightGray, rPlot.Left, fPy, rPlot.Right, fPy);
+					string sValue = (fYmin + (fYmax - fYmin) * i / 2).ToString("F" + XtraYdigits);
+					g.DrawString(sValue, Font, brText, iLeft - 2 - g.MeasureString(sValue, Font).Width, fPy - Font.Height / 2);
+				}
+				g.DrawRectangle(penFrame, rPlot.X, rPlot.Y, rPlot.Width, rPlot.Height);
 			}
-			for (int i = 0; i <= 2; i++)
-			{
-				float fPy = rPlot.Bottom - rPlot.Height * i / 2;
-				if (XtraShowGrid) g.DrawLine(Pens.LightGray, rPlot.Left, fPy, rPlot.Right, fPy);
-				string sValue = (fYmin + (fYmax - fYmin) * i / 2).ToString("F" + XtraYdigits);
-				g.DrawString(sValue, Font, brText, iLeft - 2 - g.MeasureString(sValue, Font).Width, fPy - Font.Height / 2);
-			}
-			g.DrawRectangle(new Pen(ForeColor), rPlot.X, rPlot.Y, rPlot.Width, rPlot.Height);
 
 			for (int iGraph = 0; iGraph < aPoints.Count; iGraph++)
 			{
@@ -119,7 +121,7 @@ namespace componentXtra
 						rPlot.Bottom - (aPoints[iGraph][i].Y - fYmin) / (fYmax - fYmin) * rPlot.Height);
 				}
 				if (aPx.Length > 1) g.DrawLines(aPens[iGraph], aPx);
-				else if (aPx.Length == 1) g.FillRectangle(new SolidBrush(aPens[iGraph].Color), aPx[0].X - 2, aPx[0].Y - 2, 5, 5);
+				else if (aPx.Length == 1) g.DrawRectangle(aPens[iGraph], aPx[0].X - 2, aPx[0].Y - 2, 4, 4);
 			}
 		}
 	}

@@ -21,12 +21,13 @@ namespace OptionTracker.Tests
 	/// </summary>
 	public class QuoteServerFixture : IDisposable
 	{
+		public const string sSamplePrices = "ACME,12.00\nFENN,2.00\n";
 		public string sPrices = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "prices.txt");
 		private Process pServer;
 
 		public QuoteServerFixture()
 		{
-			File.WriteAllText(sPrices, "ACME,12.00\nFENN,2.00\n");
+			File.WriteAllText(sPrices, sSamplePrices);
 			int iPort = new Uri(ConfigurationManager.AppSettings["QuoteUrl"]).Port;
 			pServer = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QuoteServer.exe")
 				+ "\" \"" + sPrices + "\" " + iPort) { UseShellExecute = false });
@@ -55,7 +56,7 @@ namespace OptionTracker.Tests
 		public frmMainTests(QuoteServerFixture server)
 		{
 			this.server = server;
-			File.WriteAllText(server.sPrices, "ACME,12.00\nFENN,2.00\n");
+			File.WriteAllText(server.sPrices, QuoteServerFixture.sSamplePrices);
 		}
 
 		public void Dispose()
