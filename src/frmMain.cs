@@ -757,8 +757,8 @@ namespace Fennoto
 		/// <summary>
 		/// Fetches one quote and rebuilds the grid with one row per lot for the current mode. It
 		/// then updates the price label, the title, the total and the alert. It returns 1 on
-		/// success and 0 when the ticker or any later step fails. On 0 neither timer is re-enabled
-		/// here.
+		/// success and 0 when the ticker or any later step fails. On 0 the poller is switched off
+		/// and neither timer runs.
 		/// </summary>
 		private int ProcessQuote()
 		{
@@ -1091,10 +1091,12 @@ namespace Fennoto
 					}
 				}
 			}
-			catch (System.SystemException)
+			catch (System.SystemException x)
 			{
+				MessageBox.Show("Polling stopped ; " + x.Message);
 				rx = null;											
 				f = null;
+				PollerOff();
 				return 0;
 			}		
 			timer1.Enabled = true;

@@ -220,13 +220,21 @@ namespace OptionTracker.Tests
 		}
 
 		[Fact]
-		public void UnknownTickerStopsPolling()
+		public void UnknownTickerOrFailedStepStopsPolling()
 		{
 			Open("ZZZZ,10,0,0,0,100,0,0,0,15,,S");
 			Assert.Equal(new[] { "Invalid entry for Ticker" }, Messages(() => Click("toolStripButton1")));
 			Assert.False(Get<Timer>("timer1").Enabled);
 			Assert.True(Get<ToolStripButton>("toolStripButton1").Visible);
 			Assert.Equal("0", Text("lblMarketPrice"));
+
+			// A tax rate made non-numeric while polling stops the poller and says so.
+			Get<TextBox>("txtTicker").Text = "ACME";
+			Click("toolStripButton1");
+			Get<TextBox>("txtTaxRate").Text = "abc";
+			Assert.StartsWith("Polling stopped ; ", Assert.Single(Messages(() => Tick("timer1"))));
+			Assert.False(Get<Timer>("tmrGraph").Enabled);
+			Assert.True(Get<ToolStripButton>("toolStripButton1").Visible);
 		}
 
 		[Fact]
