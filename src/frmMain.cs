@@ -51,7 +51,7 @@ namespace Fennoto
 		private System.Windows.Forms.TextBox txtOp1;
 		private System.Windows.Forms.ToolStripDropDownButton tbbtnSecType;
 		private System.Windows.Forms.ToolStripMenuItem tsmenuSec;
-		private System.Windows.Forms.ToolStripMenuItem tsmenuStockPtion;
+		private System.Windows.Forms.ToolStripMenuItem tsmenuStockOption;
 		private System.Windows.Forms.ToolStripMenuItem tsmenuEqOption;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel tsStatusLabel;
@@ -259,7 +259,7 @@ namespace Fennoto
 			this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
 			this.tbbtnSecType = new System.Windows.Forms.ToolStripDropDownButton();
 			this.tsmenuSec = new System.Windows.Forms.ToolStripMenuItem();
-			this.tsmenuStockPtion = new System.Windows.Forms.ToolStripMenuItem();
+			this.tsmenuStockOption = new System.Windows.Forms.ToolStripMenuItem();
 			this.tsmenuEqOption = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
 			this.dgData = new System.Windows.Forms.DataGridView();
@@ -488,7 +488,7 @@ namespace Fennoto
 			this.tbbtnSecType.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			this.tbbtnSecType.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsmenuSec,
-            this.tsmenuStockPtion,
+            this.tsmenuStockOption,
             this.tsmenuEqOption});
 			this.tbbtnSecType.Image = ((System.Drawing.Image)(resources.GetObject("tbbtnSecType.Image")));
 			this.tbbtnSecType.ImageTransparentColor = System.Drawing.Color.Magenta;
@@ -507,12 +507,12 @@ namespace Fennoto
 			this.tsmenuSec.TextImageRelation = System.Windows.Forms.TextImageRelation.TextAboveImage;
 			this.tsmenuSec.ToolTipText = "Type";
 			// 
-			// tsmenuStockPtion
+			// tsmenuStockOption
 			// 
-			this.tsmenuStockPtion.Name = "tsmenuStockPtion";
-			this.tsmenuStockPtion.Size = new System.Drawing.Size(147, 22);
-			this.tsmenuStockPtion.Tag = "SO";
-			this.tsmenuStockPtion.Text = "Stock Option";
+			this.tsmenuStockOption.Name = "tsmenuStockOption";
+			this.tsmenuStockOption.Size = new System.Drawing.Size(147, 22);
+			this.tsmenuStockOption.Tag = "SO";
+			this.tsmenuStockOption.Text = "Stock Option";
 			// 
 			// tsmenuEqOption
 			// 
@@ -1213,7 +1213,7 @@ namespace Fennoto
 					lblOptionPrice.Text = "Purchase Price";
 					lblNumShares.Text = "Number of Shares";
 					tsmenuEqOption.Checked = false;
-					tsmenuStockPtion.Checked = false;
+					tsmenuStockOption.Checked = false;
 					tsStatusLabel.Text = "Security Mode";
 					sSetMode = sMode;
 					break;
@@ -1222,12 +1222,12 @@ namespace Fennoto
 					lblOptionPrice.Text = "Option Price";
 					lblNumShares.Text = "Number of Contracts";
 					tsmenuSec.Checked = false;
-					tsmenuStockPtion.Checked = false;
+					tsmenuStockOption.Checked = false;
 					tsStatusLabel.Text = "Equity Option Mode";
 					sSetMode = sMode;
 					break;
 				case "SO":
-					tsmenuStockPtion.Checked = true;
+					tsmenuStockOption.Checked = true;
 					lblOptionPrice.Text = "Option Price";
 					lblNumShares.Text = "Number of Shares";
 					tsmenuEqOption.Checked = false;

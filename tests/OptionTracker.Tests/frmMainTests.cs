@@ -146,11 +146,11 @@ namespace OptionTracker.Tests
 		public void TypeMenuSwitchesMode()
 		{
 			Open(null);
-			Click("tsmenuStockPtion");
+			Click("tsmenuStockOption");
 			Assert.Equal("Stock Option Mode", Get<ToolStripStatusLabel>("tsStatusLabel").Text);
 			Assert.Equal("Option Price", Text("lblOptionPrice"));
 			Assert.Equal("Number of Shares", Text("lblNumShares"));
-			Assert.True(Get<ToolStripMenuItem>("tsmenuStockPtion").Checked);
+			Assert.True(Get<ToolStripMenuItem>("tsmenuStockOption").Checked);
 			Assert.False(Get<ToolStripMenuItem>("tsmenuSec").Checked);
 		}
 
